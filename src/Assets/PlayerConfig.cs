@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public static class PlayerConfig
+{
+    public static void SaveScore(uint score)
+    {
+        PlayerPrefs.SetInt("score", (int)score);
+        PlayerPrefs.Save();
+    }
+
+    public static uint LoadScore()
+    {
+        uint score = (uint)PlayerPrefs.GetInt("score");
+        return score;
+    }
+
+}
