@@ -89,11 +89,11 @@ public class GameManagerScript : MonoBehaviour
             gameState = GameState.Start;
 
             score = PlayerConfig.LoadScore();
-            PlayerConfig.SaveScore(score + 1);
+            PlayerConfig.SaveScore(++score);
 
-            gridManager.ResetGrid();
             ResetQuote();
             Next();
+            gridManager.ResetGrid();
         }
 
 

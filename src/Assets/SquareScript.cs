@@ -63,6 +63,13 @@ public class SquareScript : MonoBehaviour
 
     public void SetMode(float md)
     {
+        float last = mode;
         mode = md;
+
+        //Start toggling once the mode turns on
+        if (last <= 0 && mode > 0)
+        {
+            StartCoroutine(ChangeMode());
+        }
     }
 }
