@@ -10,8 +10,7 @@ public static class PlayerConfig
 
     public static uint LoadScore()
     {
-        uint score = (uint)PlayerPrefs.GetInt("score");
-        return score;
+        return (uint)PlayerPrefs.GetInt("score");
     }
 
 }

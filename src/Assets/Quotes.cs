@@ -198,17 +198,13 @@ public static class Quotes
         {
             string[] quotesArray = posQuotes.Concat(philQuotes).ToArray();
 
-            int randomIndex = Random.Range(0, quotesArray.Length);
-            string randomQuote = quotesArray[randomIndex];
-            return randomQuote;
+            return quotesArray[Random.Range(0, quotesArray.Length)];
         }
         else
         {
             string[] quotesArray = negQuotes.Concat(philQuotes).ToArray();
 
-            int randomIndex = Random.Range(0, quotesArray.Length);
-            string randomQuote = quotesArray[randomIndex];
-            return randomQuote;
+            return quotesArray[Random.Range(0, quotesArray.Length)];
         }
     }
 }
