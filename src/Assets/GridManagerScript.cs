@@ -25,7 +25,7 @@ public class GridManagerScript : MonoBehaviour
                 squareItem.transform.parent = transform;
 
                 //Set the custom size based on the screen size
-                squareItem.GetComponent<SpriteRenderer>().size = new Vector2(Screen.width * 1.0f / 3.0f, Screen.width * 1.0f / 3.0f);
+                squareItem.GetComponent<SpriteRenderer>().size = new Vector2(Screen.width / 3.0f, Screen.width / 3.0f);
 
                 // Calculate the grid position based on my the size of the square Item
                 float x = (j - 1) * (gridSpacing + squareItem.GetComponent<SpriteRenderer>().bounds.size.x);

@@ -20,7 +20,7 @@ public class SquareScript : MonoBehaviour
       void Start()
     {
         //Set the custom size based on the screen size
-        sr.size = new Vector2(Screen.width * 1.0f / 3.0f, Screen.width * 1.0f / 3.0f);
+        sr.size = new Vector2(Screen.width / 3.0f, Screen.width / 3.0f);
         sr.color = state ? colorPair[0] : colorPair[1];
 
         if (mode > 0)
