@@ -138,14 +138,14 @@ public class GridManagerScript : MonoBehaviour
         }
     }
 
-    public void SetColorPair(Color[] colorPairs)
+    public void SetColorPair(Color[] colorPair)
     {
         for (int i = 0; i < gridRows; i++)
         {
             for (int j = 0; j < gridColumns; j++)
             {
 
-                squareItems[i, j].GetComponent<SquareScript>().SetColorPair(colorPairs);
+                squareItems[i, j].GetComponent<SquareScript>().SetColorPair(colorPair);
             }
         }
     }

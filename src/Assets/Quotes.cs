@@ -192,9 +192,9 @@ public static class Quotes
         "Time is a construct, but we're still running out.",
     };
 
-    public static string One(bool state)
+    public static string One(bool positive)
     {
-        if (state)
+        if (positive)
         {
             string[] quotesArray = posQuotes.Concat(philQuotes).ToArray();
 
